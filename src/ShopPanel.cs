@@ -1,0 +1,164 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+
+public class ShopPanel : PanelBase<ShopPanel>
+{
+    public Button btnGetBullets;
+    public Button btnGetCoins;
+    public Button btnShopClose;
+    public Button btnSubMeditit, btnAddMeditit, btnShopMeditit;
+    public Button btnSubGrenade, btnAddGrenade, btnShopGrenade;
+    public Text txtMedititNum, txtCoinMedikits, txtGrenadeNum, txtCoinGrenade;
+    /// <summary>
+    /// Quantities start at 1 and are kept between openings. Show refreshes only the price labels
+    /// and never resets these.
+    /// </summary>
+    private int MedititNum = 1, GrenadeNum = 1;
+    public override void Awake()
+    {
+        base.Awake();
+        btnGetBullets.onClick.AddListener(OnBtnGetBulletsClick);
+        btnGetCoins.onClick.AddListener(OnBtnGetCoinsClick);
+        btnShopClose.onClick.AddListener(OnBtnShopClose);
+
+        btnShopMeditit.onClick.AddListener(OnBtnShopMedititClick);
+        // One handler serves both buttons, and the flag picks the direction.
+        btnSubMeditit.onClick.AddListener(() => { OnBtnSubAndAddMedititClick(false); });
+        btnAddMeditit.onClick.AddListener(() => { OnBtnSubAndAddMedititClick(true); });
+
+        btnShopGrenade.onClick.AddListener(OnBtnShopGrenadeClick);
+        btnSubGrenade.onClick.AddListener(() => { OnBtnSubAndAddGrenadeClick(false); });
+        btnAddGrenade.onClick.AddListener(() => { OnBtnSubAndAddGrenadeClick(true); });
+    }
+    void OnBtnGetBulletsClick()
+    {
+        AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        Debug.Log("ads   to do");
+    }
+    void OnBtnGetCoinsClick()
+    {
+        AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        GameManager.GetFreeCoint();
+    }
+    void OnBtnShopClose()
+    {
+        AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        Hide();
+    }
+    void OnBtnSubAndAddMedititClick(bool isAdd)
+    {
+        AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        if (isAdd)
+        {
+            // Adds one only if the coins cover the next quantity at 300 each. With 1000 coins the
+            // count can reach 3 (900). A further click disables the add button and leaves the
+            // count unchanged.
+            if (PlayerProxy.Instance.Coins >= (MedititNum + 1) * 300)
+            {
+                MedititNum += 1;
+            }
+            else
+            {
+                btnAddMeditit.interactable = false;
+            }
+        }
+        else
+        {
+            // Lowering the count re-enables the add button, since the player may now afford the
+            // next step again.
+            btnAddMeditit.interactable = true;
+            MedititNum -= 1;
+            // The quantity never goes below 1, so pressing minus at 1 leaves it at 1.
+            if (MedititNum < 1)
+            {
+                MedititNum = 1;
+            }
+        }
+        txtMedititNum.text = MedititNum.ToString();
+        txtCoinMedikits.text = (MedititNum * 300).ToString();
+    }
+    void OnBtnShopMedititClick()
+    {
+        AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        PlayerProxy.Instance.AddMedikit(MedititNum);
+        // Only the first active panel, checked in the order LevelPanel, WeaponPanel, MenuPanel,
+        // has its counters rewritten here.
+        if (PanelBase<LevelPanel>.Instance.UIGameObject.activeSelf)
+        {
+            PanelBase<LevelPanel>.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
+            PanelBase<LevelPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+        }
+        else if (PanelBase<WeaponPanel>.Instance.UIGameObject.activeSelf)
+        {
+            PanelBase<WeaponPanel>.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
+            PanelBase<WeaponPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+        }
+        else if (PanelBase<MenuPanel>.Instance.UIGameObject.activeSelf)
+        {
+            PanelBase<MenuPanel>.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
+            PanelBase<MenuPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+        }
+    }
+
+    void OnBtnSubAndAddGrenadeClick(bool isAdd)
+    {
+        AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        if (isAdd)
+        {
+            GrenadeNum += 1;
+        }
+        else
+        {
+            btnAddGrenade.interactable = true;
+            GrenadeNum -= 1;
+            if (GrenadeNum < 1)
+            {
+                GrenadeNum = 1;
+            }
+        }
+        txtGrenadeNum.text = GrenadeNum.ToString();
+        txtCoinGrenade.text = (GrenadeNum * 300).ToString();
+    }
+    void OnBtnShopGrenadeClick()
+    {
+        AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        PlayerProxy.Instance.AddGrenade(GrenadeNum);
+        if (PanelBase<LevelPanel>.Instance.UIGameObject.activeSelf)
+        {
+            PanelBase<LevelPanel>.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
+            PanelBase<LevelPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+        }
+        else if (PanelBase<WeaponPanel>.Instance.UIGameObject.activeSelf)
+        {
+            PanelBase<WeaponPanel>.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
+            PanelBase<WeaponPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+        }
+        else if (PanelBase<MenuPanel>.Instance.UIGameObject.activeSelf)
+        {
+            PanelBase<MenuPanel>.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
+            PanelBase<MenuPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+        }
+    }
+    public override void Show()
+    {
+        base.Show();
+        // Prices are derived from the kept quantities at 300 coins each, so 2 grenades shows 600.
+        txtCoinMedikits.text = (MedititNum * 300).ToString();
+        txtCoinGrenade.text = (GrenadeNum * 300).ToString();
+    }
+    public void Show(bool isActive)
+    {
+        // Calls the parameterless Show so the prices refresh. The flag only chooses which message
+        // is logged.
+        Show();
+        if (isActive)
+        {
+            Debug.Log("主动点击获得金币");
+        }
+        else
+        {
+            Debug.Log("被动点击获得金币");
+        }
+    }
+}
