@@ -56,7 +56,8 @@ public class GameControll
         {
             enemyNum = 12;
         }
-        passTime = MapProxy.Instance.currentMap.passTime;
+        // The team round runs for the time chosen in level select.
+        passTime = MapProxy.Instance.currentMap.Mode == GameMode.Team ? GameRoot.teamTime : MapProxy.Instance.currentMap.passTime;
         minute = passTime / 60;
         second = passTime % 60;
 
@@ -122,6 +123,7 @@ public class GameControll
             wm.weaponList[i].Init(WeaponProxy.Instance.weaponDict[wm.weaponList[i].name]);
         }
         wm.currentWeapon = 0;
+        GameRoot.Instance.weaponsManager = wm;
 
         wm.Grenade.Init(WeaponProxy.Instance.grenade);
         if (PlayerProxy.Instance.Grenade > 0)

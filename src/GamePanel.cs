@@ -211,8 +211,9 @@ public class GamePanel : PanelBase<GamePanel>
     /// <param name="pro"></param>
     public void UpdateTeamProgress(float pro)
     {
+        // pro runs from 0 to 1; the text shows it as 0% to 100%.
         imgTeamProgress.fillAmount = pro;
-        txtTeamProgress.text = pro.ToString("0") + "%";
+        txtTeamProgress.text = (pro * 100).ToString("0") + "%";
     }
     /// <summary>
     /// 血量状态

@@ -12,6 +12,7 @@ public class GameRoot : MonoBehaviour
 	public WeaponProxy weaponProxy;
 	public SetProxy setProxy;
 	public GameObject PlayerGameObject;
+	public WeaponsManager weaponsManager;
 	public GameObject AIteam1;
 	public GameObject AIteam2;
 	public GameObject bombGameObject;

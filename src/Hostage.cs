@@ -67,9 +67,13 @@ public class Hostage : DamageBase
 
     public override void ApplyDamage(float damage, Vector3 attackDir, Vector3 attackerPos, Transform attacker, bool isPlayer, bool isExplosion)
     {
+        // Hits after death change nothing, so Dethed is called once.
+        if (hp < 0)
+        {
+            return;
+        }
         hp -= damage;
-        // Death needs hp below zero; exactly 0 leaves the hostage alive. Further hits after death
-        // call Dethed again.
+        // Death needs hp below zero; exactly 0 leaves the hostage alive.
         if (hp < 0)
         {
             ani.enabled = false;

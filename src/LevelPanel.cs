@@ -182,12 +182,16 @@ public class LevelPanel : PanelBase<LevelPanel>
     void OnBtnMapLockedClick(int mapid, Button btn)
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
-        // The map becomes current and unlocked before the coin text is re-read from PlayerProxy.
+        // The map is bought for its price; short of coins it stays locked and the shop opens.
+        if (!PlayerProxy.Instance.GetCoins(MapProxy.Instance.MapList[mapid].Price))
+        {
+            ShopPanel.Instance.Show(false);
+            return;
+        }
         MapProxy.Instance.currentMap = MapProxy.Instance.MapList[mapid];
         MapProxy.Instance.currentMap.Locked = false;
         txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
         btn.gameObject.SetActive(false);
-        ShopPanel.Instance.Show(false);
     }
     void OnBtnLevelClick(GameObject go)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Survival mode: no win condition here, the round ends on timeout or player death.
+/// Survival mode: outliving the clock wins the round, the player's death loses it.
 /// </summary>
 public class LifeTimeControll : GameControll
 {
@@ -32,6 +32,13 @@ public class LifeTimeControll : GameControll
             WeaponProxy.Instance.equWeapons.Enqueue(WeaponProxy.Instance.weaponList[0]);
             PlayerPrefs.SetInt("FIRSTFIRSTFIRST_FIRSTFIRSTFIRST", isFirst);
         }
+    }
+
+    public override void LoadMap()
+    {
+        base.LoadMap();
+        // The clock running out ends the round as a win; PlayDie makes it a loss.
+        isWin = true;
     }
 
     public override void GameStartLoadAI()

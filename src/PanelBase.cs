@@ -54,3 +54,9 @@ public class PanelBase<T> : MonoBehaviour {
         });
     }
 }
+
+public delegate void RegisterGameObj(GameObject go);
+public delegate void RegisterNum(int num);
+public delegate void RegisterName(string name);
+public delegate void RegisterNull();
+public delegate void RegisterBool(bool b);

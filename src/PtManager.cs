@@ -55,13 +55,31 @@ public class PtManager : MonoBehaviour {
             else if (i == 2 || i == 5 || i == 8) {
                 view.X = 2;
             }
-            // Draws the ids 1 to 9 with no repeats. The shuffle is not checked for solvability, so
-            // some layouts cannot be finished.
+            // Draws the ids 1 to 9 with no repeats.
             int temp = Random.Range(0, ids.Count);
             int id = ids[temp];
             ids.RemoveAt(temp);
             view.Iint(id);
             btns[i] = view;
+        }
+        // A deal with an odd count of inversions among tiles 1 to 8 cannot be finished; swapping
+        // two tiles in the first row makes it even.
+        int inversions = 0;
+        for (int i = 0; i < 9; i++) {
+            for (int j = i + 1; j < 9; j++) {
+                if (btns[i].Id != 9 && btns[j].Id != 9 && btns[i].Id > btns[j].Id) {
+                    inversions++;
+                }
+            }
+        }
+        if (inversions % 2 == 1) {
+            ImageView a = btns[btns[0].Id == 9 ? 2 : 0];
+            ImageView b = btns[btns[1].Id == 9 ? 2 : 1];
+            int id = a.Id;
+            a.Id = b.Id;
+            b.Id = id;
+            a.t.text = a.Id.ToString();
+            b.t.text = b.Id.ToString();
         }
         Init();
         // 1e+10 marks that no best time has been saved.
@@ -136,10 +154,10 @@ public class PtManager : MonoBehaviour {
             }
         }
 
-        // The timer stops only when a new best time is saved.
+        // The timer stops on every solve; only a new best time is saved.
+        this.enabled = false;
         if (timer < bestTimer || bestTimer == 1e+10f) {
             PlayerPrefs.SetFloat("bestTime", timer);
-            this.enabled = false;
         }
 
         return true;

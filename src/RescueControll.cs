@@ -109,6 +109,12 @@ public class RescueControll : GameControll
     public void OnRescue()
     {
         AudioSourceManager.Instance.PlayButtonSound (Other.FollowMe);
+        // Securing the hostage after the last kill wins, as clearing the bomb does.
+        if (killedNum >= enemyNum)
+        {
+            isWin = true;
+            GameOver();
+        }
     }
 
     private void SpawnEnemy()

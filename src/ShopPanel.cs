@@ -81,6 +81,11 @@ public class ShopPanel : PanelBase<ShopPanel>
     void OnBtnShopMedititClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        // Paid at 300 coins each; short of coins, nothing is bought.
+        if (!PlayerProxy.Instance.GetCoins(MedititNum * 300))
+        {
+            return;
+        }
         PlayerProxy.Instance.AddMedikit(MedititNum);
         // Only the first active panel, checked in the order LevelPanel, WeaponPanel, MenuPanel,
         // has its counters rewritten here.
@@ -123,6 +128,11 @@ public class ShopPanel : PanelBase<ShopPanel>
     void OnBtnShopGrenadeClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
+        // Paid at 300 coins each; short of coins, nothing is bought.
+        if (!PlayerProxy.Instance.GetCoins(GrenadeNum * 300))
+        {
+            return;
+        }
         PlayerProxy.Instance.AddGrenade(GrenadeNum);
         if (PanelBase<LevelPanel>.Instance.UIGameObject.activeSelf)
         {

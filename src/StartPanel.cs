@@ -16,8 +16,8 @@ public class StartPanel : PanelBase<StartPanel>
     {
         base.Awake();
         btnPlay.onClick.AddListener(OnBtnPlayClick);
-        // The panel is made visible in Awake, before Start decides whether to skip it.
-        UIGameObject.SetActive(true);
+        // The panel is shown in Awake, loading bar and all, before Start decides whether to skip it.
+        Show();
     }
 
     private void Start()

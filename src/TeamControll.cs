@@ -91,7 +91,7 @@ public class TeamControll : GameControll
             else
             {
                 // Respawns are delayed 2 seconds and cycle through spawn points in order.
-                GameManager.Instance.StartCoroutine(SpawnFriend());
+                GameMgr.Instance.StartCoroutine(SpawnFriend());
             }
         }
         else if (team == 2)
@@ -106,7 +106,7 @@ public class TeamControll : GameControll
             }
             else
             {
-                GameManager.Instance.StartCoroutine(SpawnEnemy());
+                GameMgr.Instance.StartCoroutine(SpawnEnemy());
             }
         }
     }
