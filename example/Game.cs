@@ -225,7 +225,8 @@ namespace Example
             Console.WriteLine("scene " + SceneManager.GetActiveScene().name + (Time.timeScale == 0 ? " (paused)" : ""));
             foreach (MonoBehaviour mb in Object.FindObjectsOfType(typeof(MonoBehaviour)))
             {
-                if (mb.GetType().Assembly != typeof(GameRoot).Assembly)
+                // The tiles show in the board below.
+                if (mb.GetType().Assembly != typeof(GameRoot).Assembly || mb is ImageView)
                     continue;
                 List<string> lines = new List<string>(), buttons = new List<string>(), images = new List<string>();
                 foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
