@@ -237,6 +237,8 @@ namespace Example
                     for (int i = 0; i < items.Length; i++)
                         Describe(items.GetValue(i) as Component, f.Name + (f.FieldType.IsArray ? "[" + i + "]" : ""), lines, buttons, images);
                 }
+                if (mb is TouchMap || mb is SelectedAni)
+                    lines.Add("  at " + mb.transform.localPosition + ", turned " + mb.transform.eulerAngles.z.ToString("0", CultureInfo.InvariantCulture));
                 if (buttons.Count > 0)
                     lines.Add("  buttons: " + string.Join(" ", buttons));
                 if (images.Count > 0)

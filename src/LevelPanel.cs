@@ -377,7 +377,7 @@ public class LevelPanel : PanelBase<LevelPanel>
 
         // Opens on the page holding the current level: with length 10, level 15 gives page 1,
         // showing levels 11–20.
-        num = MapProxy.Instance.currentMap.CurrentLevel / length;
+        num = (MapProxy.Instance.currentMap.CurrentLevel - 1) / length;
         UpdateCurrentModeAndInfo();
     }
     /// <summary>
@@ -477,6 +477,7 @@ public class LevelPanel : PanelBase<LevelPanel>
         if (currentTargetNum == 0)
         {
             currentTargetNum = length;
+            targetNum--;
         }
         if (record == 0)
         {
