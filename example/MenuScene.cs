@@ -32,7 +32,10 @@ namespace Example
             popu.xcs = Ui.Sprites("xc", 3);
             Ui.Fill(popu);
             LevelScreen(canvas);
-            Ui.Fill(Ui.Panel<ShopPanel>(canvas));
+            ShopPanel shop = Ui.Panel<ShopPanel>(canvas);
+            Ui.Fill(shop);
+            // The quantities start at 1, as the panel's do.
+            shop.txtMedititNum.text = shop.txtGrenadeNum.text = "1";
             SetPanel set = Ui.Panel<SetPanel>(canvas);
             Ui.Fill(set);
             Ui.Fill(Ui.Panel<SharePanel>(canvas));
