@@ -127,6 +127,7 @@ public class TeamControll : GameControll
         TouchMove.Instance.Close();
 
         team2Killed++;
+        GamePanel.Instance.txtTeam2Killed.text = team2Killed.ToString();
         if (team2Killed >= GameRoot.teamEnemyNum)
         {
             isWin = false;
