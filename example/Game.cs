@@ -199,6 +199,8 @@ namespace Example
                 throw new CommandException("nothing on " + spec + " takes a drag");
             if (down != null)
                 down.OnPointerDown(new PointerEventData { position = from });
+            if (down is TouchRotate && ((TouchRotate)down).isShoot)
+                Console.WriteLine("[fire] pressed in the fire area");
             Host.Step();
             for (int i = 1; i <= 5; i++)
             {
@@ -240,6 +242,10 @@ namespace Example
                 }
                 if (mb is TouchMap || mb is SelectedAni)
                     lines.Add("  at " + mb.transform.localPosition + ", turned " + mb.transform.eulerAngles.z.ToString("0", CultureInfo.InvariantCulture));
+                if (mb is TouchRotate)
+                    lines.Add("  player turned " + ((TouchRotate)mb).PlayerBady.transform.eulerAngles.y.ToString("0", CultureInfo.InvariantCulture)
+                        + ", head " + ((TouchRotate)mb).PlayerHealth.transform.localRotation.eulerAngles.x.ToString("0", CultureInfo.InvariantCulture)
+                        + "; fire area round " + (Vector2)((TouchRotate)mb).Shoot.position);
                 if (buttons.Count > 0)
                     lines.Add("  buttons: " + string.Join(" ", buttons));
                 if (images.Count > 0)

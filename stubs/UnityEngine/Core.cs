@@ -47,8 +47,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Host.Instantiate(original, position, rotation);
-            return copy;
+            return Host.Instantiate(original, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Instantiate(original); }
@@ -250,7 +249,7 @@ namespace UnityEngine
     }
 
     /// <summary>A real hierarchy: the world values are the parent's position, rotation and scale applied.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -283,9 +282,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 

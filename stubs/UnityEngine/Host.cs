@@ -10,9 +10,10 @@ namespace UnityEngine
     public static class Host
     {
         /// <summary>Length of one frame in seconds, before Time.timeScale.</summary>
-        public static float frameTime = 1f / 30;
-        public static int frame;
+        public const float frameTime = 1f / 30;
         public static bool quitRequested;
+
+        internal static int frame;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static double now;

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         /// <summary>The frame's length times timeScale: 0 while paused.</summary>
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)Host.now; } }
     }
 
     public static class Debug
@@ -130,15 +129,10 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
         public bool loop;
-        public bool isPlaying { get; private set; }
+        public void Play() { Sound(clip); }
 
-        public void Play()
-        {
-            isPlaying = clip != null;
-            Sound(clip);
-        }
-
-        public void Stop() { isPlaying = false; }
+        /// <summary>Nothing is heard, so there is nothing to stop.</summary>
+        public void Stop() { }
         public void PlayOneShot(AudioClip oneShot) { Sound(oneShot); }
 
         void Sound(AudioClip c)
@@ -157,12 +151,10 @@ namespace UnityEngine
         public bool isKinematic;
     }
 
+    /// <summary>Nothing is drawn, so no animation plays.</summary>
     public class Animator : Behaviour
     {
-        /// <summary>The last trigger set, in place of the animation it would start.</summary>
-        public string lastTrigger;
-
-        public void SetTrigger(string name) { lastTrigger = name; }
+        public void SetTrigger(string name) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
