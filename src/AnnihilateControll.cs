@@ -104,13 +104,12 @@ public class AnnihilateControll : GameControll
         {
             list.Add(currentLevel.spawnEnemyPoint[i]);
         }
-        // This keeps num + 1 points but the loop below stops one short, so a wave spawns at most
-        // num bots, and one fewer than the point count when points are scarce.
-        while (list.Count > num + 1)
+        // Keeps num points, or all of them when the level has fewer, and spawns a bot at each.
+        while (list.Count > num)
         {
             list.Remove(list[Random.Range(0, list.Count)]);
         }
-        for (int i = 0; i < list.Count - 1; i++)
+        for (int i = 0; i < list.Count; i++)
         {
             GameObject temp = GameObject.Instantiate(ai2, list[i].position, Quaternion.identity) as GameObject;
             ParagonAI.BaseScript bs = temp.GetComponent<ParagonAI.BaseScript>();

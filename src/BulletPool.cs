@@ -107,13 +107,13 @@ public class BulletPool : MonoBehaviour
 
     /// <summary>
     /// The bullet returns to the pool by deactivating itself when the flight ends. With t at 0 the
-    /// loop never runs and it is freed at once.
+    /// loop never runs and it is freed at once. A bullet destroyed by a full pool ends its flight.
     /// </summary>
     IEnumerator MoveBullet(GameObject go, Vector3 endPos, float t)
     {
         float timer = 0;
         Vector3 startPos = go.transform.position;
-        while (timer < t)
+        while (go && timer < t)
         {
             // timer / t runs from 0 toward 1, so the bullet stops just short of endPos on the last
             // frame before being hidden.
@@ -121,18 +121,24 @@ public class BulletPool : MonoBehaviour
             timer += Time.deltaTime;
             yield return 1f;
         }
-        go.SetActive(false);
+        if (go)
+        {
+            go.SetActive(false);
+        }
     }
 
     IEnumerator MoveBullet(Transform go, float t)
     {
         float timer = 0;
-        while (timer < t)
+        while (go && timer < t)
         {
             go.Translate(Vector3.forward * 100 * Time.deltaTime);
             timer += Time.deltaTime;
             yield return 1f;
         }
-        go.gameObject.SetActive(false);
+        if (go)
+        {
+            go.gameObject.SetActive(false);
+        }
     }
 }

@@ -228,6 +228,8 @@ public class GameControll
                 minute--;
                 if (minute < 0)
                 {
+                    // The clock stays at 00:00 when the time is up.
+                    minute = second = 0;
                     GameOver();
                 }
                 else

@@ -153,6 +153,7 @@ public class GamePanel : PanelBase<GamePanel>
         color.r = color.g = color.b = 1;
         color.a = 0.4f;
         imgHeadShoot.gameObject.SetActive(true);
+        showHeadtime = 0;
         while (showHeadtime < 1)
         {
             showHeadtime = showHeadtime + Time.deltaTime;

@@ -30,7 +30,7 @@ public class Hostage : DamageBase
 
     void Update()
     {
-        if (secure)
+        if (secure && hp > 0)
         {
             if ((player.position - transform.position).sqrMagnitude > range)
             {
@@ -68,15 +68,16 @@ public class Hostage : DamageBase
     public override void ApplyDamage(float damage, Vector3 attackDir, Vector3 attackerPos, Transform attacker, bool isPlayer, bool isExplosion)
     {
         // Hits after death change nothing, so Dethed is called once.
-        if (hp < 0)
+        if (hp <= 0)
         {
             return;
         }
         hp -= damage;
-        // Death needs hp below zero; exactly 0 leaves the hostage alive.
-        if (hp < 0)
+        // At 0 hp the hostage dies and stops following.
+        if (hp <= 0)
         {
             ani.enabled = false;
+            agent.enabled = false;
             for (int i = 0; i < rigs.Length; i++)
             {
                 rigs[i].isKinematic = false;

@@ -301,21 +301,21 @@ public class LevelPanel : PanelBase<LevelPanel>
     private void OnBtnRankClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
-        // The leaderboard index is map Id plus 1 to 4 by mode, so map 0 Kill uses 1 and map 0 Bomb
-        // uses 2; Team mode opens no leaderboard.
+        // The leaderboard index is map Id * 4 plus 1 to 4 by mode, so map 0 Kill uses 1, map 0 Bomb
+        // uses 2 and map 1 Kill uses 5; Team mode opens no leaderboard.
         switch (MapProxy.Instance.currentMap.GameMode)
         {
             case GameMode.Kill:
-                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxKillLevel, MapProxy.Instance.currentMap.Id + 1);
+                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxKillLevel, MapProxy.Instance.currentMap.Id * 4 + 1);
                 break;
             case GameMode.Bomb:
-                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxBombLevel, MapProxy.Instance.currentMap.Id + 2);
+                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxBombLevel, MapProxy.Instance.currentMap.Id * 4 + 2);
                 break;
             case GameMode.Life:
-                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxLifeLevel, MapProxy.Instance.currentMap.Id + 3);
+                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxLifeLevel, MapProxy.Instance.currentMap.Id * 4 + 3);
                 break;
             case GameMode.Rescue:
-                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxRescueLevel, MapProxy.Instance.currentMap.Id + 4);
+                GameManager.ShowLeaderboardsRequested(MapProxy.Instance.currentMap.MaxRescueLevel, MapProxy.Instance.currentMap.Id * 4 + 4);
                 break;
             default:
                 break;

@@ -111,7 +111,15 @@ public class ShopPanel : PanelBase<ShopPanel>
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         if (isAdd)
         {
-            GrenadeNum += 1;
+            // As with medikits: adds one only if the coins cover it, else the add button is disabled.
+            if (PlayerProxy.Instance.Coins >= (GrenadeNum + 1) * 300)
+            {
+                GrenadeNum += 1;
+            }
+            else
+            {
+                btnAddGrenade.interactable = false;
+            }
         }
         else
         {

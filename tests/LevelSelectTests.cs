@@ -83,9 +83,9 @@ public class LevelSelectTests
         MenuTests.MenuWith((Map.CONST_KILLMAXLEVEL + 1, 4), (Map.CONST_LIFEMAXLEVEL + 1, 6));
         Open();
         Play.Run("click LevelPanel.btnMap1", "click LevelPanel.btnSceneNext");
-        // Kill, Bomb, Life, Rescue ask for board map id + 1..4, with that mode's highest level.
+        // Kill, Bomb, Life, Rescue ask for board map id * 4 + 1..4, with that mode's highest level.
         string[] goals = { "Destroy all enemies", null, "Dismantle the bomb and destroy all enemies", "Live to the end", "Save hostages and destroy all enemies" };
-        int[] boards = { 2, 0, 3, 4, 5 }, levels = { 4, 0, 1, 6, 1 };
+        int[] boards = { 5, 0, 6, 7, 8 }, levels = { 4, 0, 1, 6, 1 };
         for (int mode = 0; mode < 5; mode++)
         {
             string shown = Play.Run("click LevelPanel.btnMode" + mode, "show", "click LevelPanel.btnRank");

@@ -195,10 +195,10 @@ public class MenuTests
         Assert.Equal(coins, PlayerProxy.Instance.Coins);
         Assert.Contains("txtPlayerCoins: " + coins + "\n  txtPlayerMedikit: " + (Data.PlayerMedikit + 2), bought);
 
-        // Two grenades cost more than is left: nothing is bought.
-        Play.Run("click ShopPanel.btnAddGrenade", "click ShopPanel.btnShopGrenade");
+        // Two more medikits cost more than is left: nothing is bought.
+        Play.Run("click ShopPanel.btnShopMeditit");
         Assert.Equal(coins, PlayerProxy.Instance.Coins);
-        Assert.Equal(Data.PlayerGrenade, PlayerProxy.Instance.Grenade);
+        Assert.Equal(Data.PlayerMedikit + 2, PlayerProxy.Instance.Medikit);
 
         Assert.Contains("[ads] rewarded ad unavailable: no coins", Play.Run("click ShopPanel.btnGetCoins"));
         Assert.Contains("[log] ads   to do", Play.Run("click ShopPanel.btnGetBullets"));

@@ -129,6 +129,14 @@ public class RoundTests
         Kill();
         Assert.Contains("txtTitle: YOU WIN", Over());
 
+        // A level with a single spawn point still sends the next wave, one bot at a time.
+        Round(GameMode.Kill, 5);
+        List<Transform> points = GameMgr.Instance.gameControll.currentLevel.spawnEnemyPoint;
+        points.RemoveRange(1, points.Count - 1);
+        for (int k = 0; k < wave; k++)
+            Kill();
+        Assert.Equal(1, Count(2));
+
         Round(GameMode.Kill);
         Assert.Contains(Clock(0), Play.Run("wait " + Data.passTime[0], "show"));
         Assert.Contains("txtTitle: YOU LOSE", Play.Run("wait 1.5", "show"));
@@ -246,6 +254,15 @@ public class RoundTests
         hostage.ApplyDamage(10, Vector3.forward, Vector3.zero, null, false, false); // a bot's bullet hits the body
         Assert.Contains("txtTitle: YOU LOSE", Over());
         Assert.Equal(Data.PlayerCoins + Data.killOneCoins, PlayerProxy.Instance.Coins);
+
+        // A following hostage that a bot's bullet brings to exactly 0 dies where it falls.
+        Round(GameMode.Rescue);
+        hostage = Find<Hostage>();
+        Play.Run("touch hostage", "wait 0.2");
+        hostage.ApplyDamage(hostage.hp, Vector3.forward, Vector3.zero, null, false, false);
+        Vector3 fell = hostage.transform.position;
+        Assert.Contains("txtTitle: YOU LOSE", Over());
+        Assert.Equal(fell, hostage.transform.position);
     }
 
     [Fact]
@@ -300,12 +317,14 @@ public class RoundTests
         Assert.True(GamePanel.Instance.imgHeadShoot.gameObject.activeSelf);
         Play.Run("wait 1.1");
         Assert.False(GamePanel.Instance.imgHeadShoot.gameObject.activeSelf);
+        Kill(2, true);
+        Assert.True(GamePanel.Instance.imgHeadShoot.gameObject.activeSelf);
         KillAll();
         string results = Over();
-        Assert.Contains("txtHeadShoots: 1", results);
-        Assert.Contains("txtHeadShootsCoins: " + Data.headShootNumCoins, results);
-        Assert.Contains("txtReward: " + (enemies * Data.killOneCoins + Data.headShootNumCoins), results);
-        Assert.Equal(Data.PlayerCoins + enemies * Data.killOneCoins + Data.headShootNumCoins, PlayerProxy.Instance.Coins);
+        Assert.Contains("txtHeadShoots: 2", results);
+        Assert.Contains("txtHeadShootsCoins: " + 2 * Data.headShootNumCoins, results);
+        Assert.Contains("txtReward: " + (enemies * Data.killOneCoins + 2 * Data.headShootNumCoins), results);
+        Assert.Equal(Data.PlayerCoins + enemies * Data.killOneCoins + 2 * Data.headShootNumCoins, PlayerProxy.Instance.Coins);
     }
 
     [Fact]
