@@ -201,8 +201,8 @@ public class GameControll
         }
 
         // Reward is 25 per kill plus 50 per headshot; e.g. 6 kills and 2 headshots pay 250.
-        int killedCoins = killedNum * 25;
-        int headShootCoins = headShootNum * 50;
+        int killedCoins = killedNum * Data.killOneCoins;
+        int headShootCoins = headShootNum * Data.headShootNumCoins;
         int rewardCoins = killedCoins + headShootCoins;
         PlayerProxy.Instance.AddCoins(rewardCoins);
 

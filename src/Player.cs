@@ -45,10 +45,8 @@ public class Player
 
     public Player()
     {
-        // These defaults repeat Data.PlayerCoins, PlayerMedikit and PlayerGrenade and must be
-        // changed with them.
-        coins = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_COINS, 3000);
-        medikit = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_MEDIKIT, 5);
-        grenade = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_GRENADE, 4);
+        coins = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_COINS, Data.PlayerCoins);
+        medikit = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_MEDIKIT, Data.PlayerMedikit);
+        grenade = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_GRENADE, Data.PlayerGrenade);
     }
 }

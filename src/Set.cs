@@ -63,15 +63,11 @@ public class Set
     }
 
 
-    /// <summary>
-    /// Defaults match Data.SetMusicMute, SetSoundMut and Sensitivity and must stay in step with
-    /// them.
-    /// </summary>
     public Set()
     {
-        musicMute = UitlPlayerPrefabs.PlayerPrefs.GetBool(CONST_MUSIC, false);
-        soundMute = UitlPlayerPrefabs.PlayerPrefs.GetBool(CONST_SOUND, false);
-        sensitivity = UitlPlayerPrefabs.PlayerPrefs.GetFloat(CONST_SENSITIVITY, 0.08f);
+        musicMute = UitlPlayerPrefabs.PlayerPrefs.GetBool(CONST_MUSIC, Data.SetMusicMute);
+        soundMute = UitlPlayerPrefabs.PlayerPrefs.GetBool(CONST_SOUND, Data.SetSoundMut);
+        sensitivity = UitlPlayerPrefabs.PlayerPrefs.GetFloat(CONST_SENSITIVITY, Data.Sensitivity);
         showRateNum = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_SHOWRATENUM, 0);
     }
 }

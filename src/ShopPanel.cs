@@ -54,7 +54,7 @@ public class ShopPanel : PanelBase<ShopPanel>
             // Adds one only if the coins cover the next quantity at 300 each. With 1000 coins the
             // count can reach 3 (900). A further click disables the add button and leaves the
             // count unchanged.
-            if (PlayerProxy.Instance.Coins >= (MedititNum + 1) * 300)
+            if (PlayerProxy.Instance.Coins >= (MedititNum + 1) * Data.MedikitPrice)
             {
                 MedititNum += 1;
             }
@@ -76,13 +76,13 @@ public class ShopPanel : PanelBase<ShopPanel>
             }
         }
         txtMedititNum.text = MedititNum.ToString();
-        txtCoinMedikits.text = (MedititNum * 300).ToString();
+        txtCoinMedikits.text = (MedititNum * Data.MedikitPrice).ToString();
     }
     void OnBtnShopMedititClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         // Paid at 300 coins each; short of coins, nothing is bought.
-        if (!PlayerProxy.Instance.GetCoins(MedititNum * 300))
+        if (!PlayerProxy.Instance.GetCoins(MedititNum * Data.MedikitPrice))
         {
             return;
         }
@@ -112,7 +112,7 @@ public class ShopPanel : PanelBase<ShopPanel>
         if (isAdd)
         {
             // As with medikits: adds one only if the coins cover it, else the add button is disabled.
-            if (PlayerProxy.Instance.Coins >= (GrenadeNum + 1) * 300)
+            if (PlayerProxy.Instance.Coins >= (GrenadeNum + 1) * Data.GrenadePrice)
             {
                 GrenadeNum += 1;
             }
@@ -131,13 +131,13 @@ public class ShopPanel : PanelBase<ShopPanel>
             }
         }
         txtGrenadeNum.text = GrenadeNum.ToString();
-        txtCoinGrenade.text = (GrenadeNum * 300).ToString();
+        txtCoinGrenade.text = (GrenadeNum * Data.GrenadePrice).ToString();
     }
     void OnBtnShopGrenadeClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         // Paid at 300 coins each; short of coins, nothing is bought.
-        if (!PlayerProxy.Instance.GetCoins(GrenadeNum * 300))
+        if (!PlayerProxy.Instance.GetCoins(GrenadeNum * Data.GrenadePrice))
         {
             return;
         }
@@ -162,8 +162,8 @@ public class ShopPanel : PanelBase<ShopPanel>
     {
         base.Show();
         // Prices are derived from the kept quantities at 300 coins each, so 2 grenades shows 600.
-        txtCoinMedikits.text = (MedititNum * 300).ToString();
-        txtCoinGrenade.text = (GrenadeNum * 300).ToString();
+        txtCoinMedikits.text = (MedititNum * Data.MedikitPrice).ToString();
+        txtCoinGrenade.text = (GrenadeNum * Data.GrenadePrice).ToString();
     }
     public void Show(bool isActive)
     {

@@ -47,7 +47,7 @@ public class Weapon {
         // equipped.
         id = 50;
         weaponName = name;
-        price = 300;
+        price = Data.GrenadePrice;
         fireRate = Data.grenadeFireRate;
         range = Data.grenadeRange;
         damage = Data.grenadeDamage;
