@@ -22,7 +22,7 @@ public class BombObject : MonoBehaviour
         if (col.tag == "Player")
         {
             clear = true;
-            PanelBase<GamePanel>.Instance.imgBombProgress.transform.parent.gameObject.SetActive(true);
+            GamePanel.Instance.imgBombProgress.transform.parent.gameObject.SetActive(true);
             if (OnBombClear != null)
             {
                 OnBombClear();
@@ -48,7 +48,7 @@ public class BombObject : MonoBehaviour
         {
             timer += Time.deltaTime;
             // Progress is sent as a percentage: 1.5 s into a 3 s defuse sends 50.
-            PanelBase<GamePanel>.Instance.UpdateBombProgress(((timer / time) * 100.0f));
+            GamePanel.Instance.UpdateBombProgress(timer / time * 100.0f);
 
             if (timer >= time)
             {

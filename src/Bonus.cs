@@ -109,7 +109,7 @@ public class Bonus : MonoBehaviour {
             yield return 1;
             timer += Time.deltaTime;
             speed = (ac.Evaluate(timer / t)) * s;
-            imgBonus[0].transform.parent.transform.Rotate(Vector3.forward, speed * Time.deltaTime);
+            imgBonus[0].transform.parent.Rotate(Vector3.forward, speed * Time.deltaTime);
         }
         CheckAngle();
     }
@@ -132,8 +132,8 @@ public class Bonus : MonoBehaviour {
     /// back under its original parent.
     /// </summary>
     IEnumerator AwardAnimation(RectTransform rct, int id) {
-        Transform parentTemp = rct.transform.parent;
-        rct.transform.parent = check.transform;
+        Transform parentTemp = rct.parent;
+        rct.parent = check.transform;
         rct.SetAsLastSibling();
         Vector3 oldPos = rct.position;
         Vector3 tempPos = check.transform.position;
@@ -157,7 +157,7 @@ public class Bonus : MonoBehaviour {
             rct.localScale = Vector3.Lerp(rct.localScale, Vector3.one, timer * 2);
         }
         isStart = false;
-        rct.transform.parent = parentTemp;
+        rct.parent = parentTemp;
         btnBack.interactable = true;
         btnStart.interactable = true;
         GetAward(id);

@@ -158,7 +158,7 @@ public class GameControll
 
         Transform trans = temp.transform.Find("Canvas");
         // Detaches the player's canvas from the player object so it is no longer moved with it.
-        trans.transform.SetParent(null);
+        trans.SetParent(null);
     }
 
     public virtual void GameStartLoadAI()

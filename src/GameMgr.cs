@@ -131,7 +131,7 @@ public class GameMgr : MonoBehaviour
     {
         GameManager.GamePause();
         PlayControll.Instance.gameObject.SetActive(false);
-        PanelBase<GamePanel>.Instance.Hide();
+        GamePanel.Instance.Hide();
     }
 
     public void ResumeGame()
@@ -141,7 +141,7 @@ public class GameMgr : MonoBehaviour
         {
             Time.timeScale = 1;
             PlayControll.Instance.gameObject.SetActive(true);
-            PanelBase<GamePanel>.Instance.Show();
+            GamePanel.Instance.Show();
         }
     }
     /// <summary>
@@ -160,10 +160,9 @@ public class GameMgr : MonoBehaviour
         {
             // Using a medikit always refills to full, so the fill ratio is 1.
             healthController.CurrentHP = healthController.maxHP;
-            float f = healthController.CurrentHP / healthController.maxHP;
-            PanelBase<GamePanel>.Instance.imgHp.fillAmount = f;
-            PanelBase<GamePanel>.Instance.txtMedikit.text = PlayerProxy.Instance.Medikit.ToString();
-            PanelBase<GamePanel>.Instance.HPBar(false);
+            GamePanel.Instance.imgHp.fillAmount = healthController.CurrentHP / healthController.maxHP;
+            GamePanel.Instance.txtMedikit.text = PlayerProxy.Instance.Medikit.ToString();
+            GamePanel.Instance.HPBar(false);
         }
     }
 

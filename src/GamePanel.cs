@@ -108,7 +108,7 @@ public class GamePanel : PanelBase<GamePanel>
         HitDir.transform.up = temp.normalized;
         // A hit while the indicator is still showing only turns the arrow to the new direction;
         // the running fade carries on and is not restarted.
-        if (!HitDir.gameObject.activeSelf)
+        if (!HitDir.activeSelf)
         {
             StartCoroutine(OnHit());
         }
@@ -135,7 +135,7 @@ public class GamePanel : PanelBase<GamePanel>
         imgHit.color = temp;
         temp.a = 0.4f;
         float time = 0;
-        HitDir.gameObject.SetActive(true);
+        HitDir.SetActive(true);
         while (time < 2)
         {
             time = time + Time.deltaTime;
@@ -144,7 +144,7 @@ public class GamePanel : PanelBase<GamePanel>
             imgHit.color = Color.Lerp(imgHit.color, temp, time * 0.5f);
             yield return 1;
         }
-        HitDir.gameObject.SetActive(false);
+        HitDir.SetActive(false);
     }
     private IEnumerator ShowHeadShoot()
     {

@@ -146,7 +146,7 @@ public class LevelPanel : PanelBase<LevelPanel>
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         Hide();
-        PanelBase<WeaponPanel>.Instance.Show();
+        WeaponPanel.Instance.Show();
     }
 
     private void OnBtnGetFreeCoinsClick()
@@ -171,7 +171,7 @@ public class LevelPanel : PanelBase<LevelPanel>
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         Hide();
-        PanelBase<MenuPanel>.Instance.Show();
+        MenuPanel.Instance.Show();
     }
     void OnBtnMapClick(int mapid)
     {

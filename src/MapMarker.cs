@@ -48,7 +48,7 @@ public class MapMarker : MonoBehaviour {
 
 	//得到当前世界位置
 	public Vector3 getPosition(){
-		return gameObject.transform.position;
+		return transform.position;
 	}
 
 	#endregion

@@ -108,7 +108,7 @@ public class PtManager : MonoBehaviour {
     //玩家移动方块
     public void Click(ImageView obj) {
         if (CheckCanMove(obj)) {
-            Move(obj.transform, LastImage.gameObject.transform.position);
+            Move(obj.transform, LastImage.transform.position);
             ChangeModel(obj);
             if (CheckSucceed()) {
 

@@ -89,20 +89,20 @@ public class ShopPanel : PanelBase<ShopPanel>
         PlayerProxy.Instance.AddMedikit(MedititNum);
         // Only the first active panel, checked in the order LevelPanel, WeaponPanel, MenuPanel,
         // has its counters rewritten here.
-        if (PanelBase<LevelPanel>.Instance.UIGameObject.activeSelf)
+        if (LevelPanel.Instance.UIGameObject.activeSelf)
         {
-            PanelBase<LevelPanel>.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
-            PanelBase<LevelPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+            LevelPanel.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
+            LevelPanel.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
         }
-        else if (PanelBase<WeaponPanel>.Instance.UIGameObject.activeSelf)
+        else if (WeaponPanel.Instance.UIGameObject.activeSelf)
         {
-            PanelBase<WeaponPanel>.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
-            PanelBase<WeaponPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+            WeaponPanel.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
+            WeaponPanel.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
         }
-        else if (PanelBase<MenuPanel>.Instance.UIGameObject.activeSelf)
+        else if (MenuPanel.Instance.UIGameObject.activeSelf)
         {
-            PanelBase<MenuPanel>.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
-            PanelBase<MenuPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+            MenuPanel.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString();
+            MenuPanel.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
         }
     }
 
@@ -142,20 +142,20 @@ public class ShopPanel : PanelBase<ShopPanel>
             return;
         }
         PlayerProxy.Instance.AddGrenade(GrenadeNum);
-        if (PanelBase<LevelPanel>.Instance.UIGameObject.activeSelf)
+        if (LevelPanel.Instance.UIGameObject.activeSelf)
         {
-            PanelBase<LevelPanel>.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
-            PanelBase<LevelPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+            LevelPanel.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
+            LevelPanel.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
         }
-        else if (PanelBase<WeaponPanel>.Instance.UIGameObject.activeSelf)
+        else if (WeaponPanel.Instance.UIGameObject.activeSelf)
         {
-            PanelBase<WeaponPanel>.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
-            PanelBase<WeaponPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+            WeaponPanel.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
+            WeaponPanel.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
         }
-        else if (PanelBase<MenuPanel>.Instance.UIGameObject.activeSelf)
+        else if (MenuPanel.Instance.UIGameObject.activeSelf)
         {
-            PanelBase<MenuPanel>.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
-            PanelBase<MenuPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
+            MenuPanel.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString();
+            MenuPanel.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString();
         }
     }
     public override void Show()

@@ -6,9 +6,9 @@ using UnityEngine.UI;
 public class Sign : MonoBehaviour {
 	int signNum;
 	public DateTime lastSign;
-	public UnityEngine.UI.Button btnSign;
-	public UnityEngine.UI.Button btnClose;
-	public UnityEngine.UI.Text txtNextSginTime;
+	public Button btnSign;
+	public Button btnClose;
+	public Text txtNextSginTime;
 
 	string SIGNNUM = "SIGNNUM";
 	string Year = "Year_STR";
@@ -82,12 +82,10 @@ public class Sign : MonoBehaviour {
 
 	//开启协程，装换时间，如果天数超过1,则可以领取
 	IEnumerator UpdateTime(){
-		string zz = "00";
-		string m = ":";
 		while (true) {
 			TimeSpan ts = DateTime.Now - lastSign;
 			// Each part is subtracted on its own. With 2h15m10s elapsed this shows 21:44:49.
-			txtNextSginTime.text = (23 - ts.Hours).ToString (zz) + m + (59 - ts.Minutes).ToString (zz) + m + (59 - ts.Seconds).ToString ("00");
+			txtNextSginTime.text = (23 - ts.Hours).ToString ("00") + ":" + (59 - ts.Minutes).ToString ("00") + ":" + (59 - ts.Seconds).ToString ("00");
 			if (ts.Days >= 1) {
 				txtNextSginTime.gameObject.SetActive (false);
 				btnSign.interactable = true;
@@ -130,9 +128,9 @@ public class Sign : MonoBehaviour {
 			MessageWindow.Instance.ShowMessage ("RSASS UnLocked");
 			break;
 		}
-		PanelBase<MenuPanel>.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString ();
-		PanelBase<MenuPanel>.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString ();
-		PanelBase<MenuPanel>.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString ();
+		MenuPanel.Instance.txtPlayerCoins.text = PlayerProxy.Instance.Coins.ToString ();
+		MenuPanel.Instance.txtPlayerMedikit.text = PlayerProxy.Instance.Medikit.ToString ();
+		MenuPanel.Instance.txtPlayerGrenade.text = PlayerProxy.Instance.Grenade.ToString ();
 		// The claim time is saved as six separate ints down to the second, which Init reads back.
 		lastSign = DateTime.Now;
 		signNum++;
