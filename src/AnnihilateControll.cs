@@ -44,22 +44,22 @@ public class AnnihilateControll : GameControll
     }
     public override void GameStartLoadAI()
     {
-        List<Transform> list2 = new List<Transform>();
+        List<Transform> list = new List<Transform>();
         for (int i = 0; i < currentLevel.spawnEnemyPoint.Count; i++)
         {
-            list2.Add(currentLevel.spawnEnemyPoint[i]);
+            list.Add(currentLevel.spawnEnemyPoint[i]);
         }
         // Cap the first wave: with enemyNum 3 only 3 points are kept, with enemyNum 9 only 4.
         int num = enemyNum > onceSpawnNum ? onceSpawnNum : enemyNum;
-        while (list2.Count > num)
+        while (list.Count > num)
         {
             // Drops random points until num remain; if the level has fewer points than num, all
             // are used and the wave is smaller.
-            list2.Remove(list2[Random.Range(0, list2.Count)]);
+            list.Remove(list[Random.Range(0, list.Count)]);
         }
-        for (int i = 0; i < list2.Count; i++)
+        for (int i = 0; i < list.Count; i++)
         {
-            GameObject temp = GameObject.Instantiate(ai2, list2[i].position, Quaternion.identity) as GameObject;
+            GameObject temp = GameObject.Instantiate(ai2, list[i].position, Quaternion.identity) as GameObject;
             ParagonAI.BaseScript bs = temp.GetComponent<ParagonAI.BaseScript>();
             SetAIGrade(bs, bs.gunScript, AiDeth);
             currentLiveEnemy++;

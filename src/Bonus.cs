@@ -43,7 +43,7 @@ public class Bonus : MonoBehaviour {
             isStart = true;
             btnBack.interactable = false;
             btnStart.interactable = false;
-            StartCoroutine(StartBounsRotate());
+            StartCoroutine(StartBonusRotate());
         }
     }
     public void BackBonusGame() {
@@ -56,7 +56,7 @@ public class Bonus : MonoBehaviour {
     /// Older strip-scroll spin; nothing shown starts it. Tiles passing minx are moved to the end of
     /// the strip, one tile width after their neighbour, so the strip loops.
     /// </summary>
-    IEnumerator StartBounsX() {
+    IEnumerator StartBonusX() {
         minx = -477;
         float timer = 0;
 
@@ -98,7 +98,7 @@ public class Bonus : MonoBehaviour {
     /// Spins for 7 to 10 whole seconds, because the int overload of Random.Range excludes the upper
     /// bound. The curve ac scales a peak speed of 400 to 599 degrees per second.
     /// </summary>
-    IEnumerator StartBounsRotate() {
+    IEnumerator StartBonusRotate() {
         float timer = 0;
 
         float s = Random.Range(400, 600);

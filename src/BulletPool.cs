@@ -68,7 +68,7 @@ public class BulletPool : MonoBehaviour
         }
     }
 
-    public void GetBullet(Vector3 pos, Vector3 forwad, Vector3 endPos, float t, bool targetPos = true)
+    public void GetBullet(Vector3 pos, Vector3 forward, Vector3 endPos, float t, bool targetPos = true)
     {
         GameObject go = null;
         for (int i = 0; i < bulletList.Count; i++)
@@ -92,7 +92,7 @@ public class BulletPool : MonoBehaviour
         }
 
         go.transform.position = pos;
-        go.transform.forward = forwad;
+        go.transform.forward = forward;
         go.SetActive(true);
 
         if (targetPos)

@@ -8,7 +8,7 @@ public static class Data
     public const int PlayerMedikit = 5;
     public const int PlayerGrenade = 4;
 	public const bool SetMusicMute = false;
-	public const bool SetSoundMut =false;
+	public const bool SetSoundMute =false;
 	public const float Sensitivity = 0.08f;
     public const int RewardCoins = 3000;
     public const int MedikitPrice = 300;

@@ -107,7 +107,7 @@ public class GameManager {
         AdsManager.ShowFullAds();
 	}
 
-	public static void GetFreeCoint()
+	public static void GetFreeCoins()
 	{
 		Debug.Log ("RALMEVEL++GetFreeCoint" );
         AdsManager.GetFreeCoins();

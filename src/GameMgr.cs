@@ -154,7 +154,7 @@ public class GameMgr : MonoBehaviour
     /// <summary>
     /// 使用医疗包
     /// </summary>
-    public void PlayerUesMedikit()
+    public void PlayerUseMedikit()
     {
         if (PlayerProxy.Instance.GetOneMedikit())
         {

@@ -58,7 +58,7 @@ public class GamePanel : PanelBase<GamePanel>
     /// <summary>
     /// 当前值
     /// </summary>
-    private Vector3 curret = Vector3.one * 0.95f;
+    private Vector3 current = Vector3.one * 0.95f;
     /// <summary>
     /// Listeners are added once here, so a panel instance never gets duplicate click handlers.
     /// </summary>
@@ -91,7 +91,7 @@ public class GamePanel : PanelBase<GamePanel>
     }
     private void OnBtnMedikitClick()
     {
-        GameMgr.Instance.PlayerUesMedikit();
+        GameMgr.Instance.PlayerUseMedikit();
     }
     /// <summary>
     /// 受击，左右上下
@@ -226,13 +226,13 @@ public class GamePanel : PanelBase<GamePanel>
         // The engine flag keeps a second pulse coroutine from starting; passing false ends the
         // running loop on its next frame.
         if (!engine && startChange)
-            StartCoroutine(HPBarChanage());
+            StartCoroutine(HPBarChange());
     }
     /// <summary>
     /// 体力大小变化引擎
     /// </summary>
     /// <returns></returns>
-    IEnumerator HPBarChanage()
+    IEnumerator HPBarChange()
     {
         engine = true;
         while (startChange)
@@ -252,10 +252,10 @@ public class GamePanel : PanelBase<GamePanel>
                     target = tempSmall;
                 }
                 //更新当前值
-                curret = imgHp.transform.parent.localScale;
+                current = imgHp.transform.parent.localScale;
             }
             //不断趋近目标值 移动比例
-            imgHp.transform.parent.localScale = Vector3.Lerp(curret, target, time);
+            imgHp.transform.parent.localScale = Vector3.Lerp(current, target, time);
             yield return 1;
         }
         engine = false;

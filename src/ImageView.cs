@@ -18,14 +18,14 @@ public class ImageView : MonoBehaviour {
     /// Adds a click listener each time it is called, so calling it twice makes one click move the
     /// tile twice.
     /// </summary>
-    public void Iint(int id) {
+    public void Init(int id) {
         this.Id = id;
         t.text = id.ToString();
         GetComponent<Button>().onClick.AddListener(() => {
             PtManager.Instance.Click(this);
         });
     }
-    private void ru() {
+    private void OnClick() {
         PtManager.Instance.Click(this);
     }
 }

@@ -91,7 +91,7 @@ public class LevelPanel : PanelBase<LevelPanel>
         base.Awake();
         //注册按钮的方法
 
-        RegisterBtn(btnPlay, OnbtnPlayClick);
+        RegisterBtn(btnPlay, OnBtnPlayClick);
         RegisterBtn(btnSceneNext, OnBtnSceneNextClick);
         RegisterBtn(btnBack, OnBtnBackClick);
         RegisterBtn(btnGetFreeCoins, OnBtnGetFreeCoinsClick);
@@ -234,7 +234,7 @@ public class LevelPanel : PanelBase<LevelPanel>
 
         ShowGameLevel();
     }
-    private void OnbtnPlayClick()
+    private void OnBtnPlayClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         Hide();

@@ -33,7 +33,7 @@ public class MenuPanel : PanelBase<MenuPanel>
     public Text txtPlayerMedikit;       //文本显示药品
     public Text txtPlayerGrenade;       //文本显示手雷
 
-    private bool fristShow = true;
+    private bool firstShow = true;
 
     public override void Awake()
     {

@@ -59,7 +59,7 @@ public class PtManager : MonoBehaviour {
             int temp = Random.Range(0, ids.Count);
             int id = ids[temp];
             ids.RemoveAt(temp);
-            view.Iint(id);
+            view.Init(id);
             btns[i] = view;
         }
         // A deal with an odd count of inversions among tiles 1 to 8 cannot be finished; swapping

@@ -66,7 +66,7 @@ public class Set
     public Set()
     {
         musicMute = UitlPlayerPrefabs.PlayerPrefs.GetBool(CONST_MUSIC, Data.SetMusicMute);
-        soundMute = UitlPlayerPrefabs.PlayerPrefs.GetBool(CONST_SOUND, Data.SetSoundMut);
+        soundMute = UitlPlayerPrefabs.PlayerPrefs.GetBool(CONST_SOUND, Data.SetSoundMute);
         sensitivity = UitlPlayerPrefabs.PlayerPrefs.GetFloat(CONST_SENSITIVITY, Data.Sensitivity);
         showRateNum = UitlPlayerPrefabs.PlayerPrefs.GetInt(CONST_SHOWRATENUM, 0);
     }

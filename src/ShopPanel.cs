@@ -14,7 +14,7 @@ public class ShopPanel : PanelBase<ShopPanel>
     /// Quantities start at 1 and are kept between openings. Show refreshes only the price labels
     /// and never resets these.
     /// </summary>
-    private int MedititNum = 1, GrenadeNum = 1;
+    private int MedikitNum = 1, GrenadeNum = 1;
     public override void Awake()
     {
         base.Awake();
@@ -22,10 +22,10 @@ public class ShopPanel : PanelBase<ShopPanel>
         btnGetCoins.onClick.AddListener(OnBtnGetCoinsClick);
         btnShopClose.onClick.AddListener(OnBtnShopClose);
 
-        btnShopMeditit.onClick.AddListener(OnBtnShopMedititClick);
+        btnShopMeditit.onClick.AddListener(OnBtnShopMedikitClick);
         // One handler serves both buttons, and the flag picks the direction.
-        btnSubMeditit.onClick.AddListener(() => { OnBtnSubAndAddMedititClick(false); });
-        btnAddMeditit.onClick.AddListener(() => { OnBtnSubAndAddMedititClick(true); });
+        btnSubMeditit.onClick.AddListener(() => { OnBtnSubAndAddMedikitClick(false); });
+        btnAddMeditit.onClick.AddListener(() => { OnBtnSubAndAddMedikitClick(true); });
 
         btnShopGrenade.onClick.AddListener(OnBtnShopGrenadeClick);
         btnSubGrenade.onClick.AddListener(() => { OnBtnSubAndAddGrenadeClick(false); });
@@ -39,14 +39,14 @@ public class ShopPanel : PanelBase<ShopPanel>
     void OnBtnGetCoinsClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
-        GameManager.GetFreeCoint();
+        GameManager.GetFreeCoins();
     }
     void OnBtnShopClose()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         Hide();
     }
-    void OnBtnSubAndAddMedititClick(bool isAdd)
+    void OnBtnSubAndAddMedikitClick(bool isAdd)
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         if (isAdd)
@@ -54,9 +54,9 @@ public class ShopPanel : PanelBase<ShopPanel>
             // Adds one only if the coins cover the next quantity at 300 each. With 1000 coins the
             // count can reach 3 (900). A further click disables the add button and leaves the
             // count unchanged.
-            if (PlayerProxy.Instance.Coins >= (MedititNum + 1) * Data.MedikitPrice)
+            if (PlayerProxy.Instance.Coins >= (MedikitNum + 1) * Data.MedikitPrice)
             {
-                MedititNum += 1;
+                MedikitNum += 1;
             }
             else
             {
@@ -68,25 +68,25 @@ public class ShopPanel : PanelBase<ShopPanel>
             // Lowering the count re-enables the add button, since the player may now afford the
             // next step again.
             btnAddMeditit.interactable = true;
-            MedititNum -= 1;
+            MedikitNum -= 1;
             // The quantity never goes below 1, so pressing minus at 1 leaves it at 1.
-            if (MedititNum < 1)
+            if (MedikitNum < 1)
             {
-                MedititNum = 1;
+                MedikitNum = 1;
             }
         }
-        txtMedititNum.text = MedititNum.ToString();
-        txtCoinMedikits.text = (MedititNum * Data.MedikitPrice).ToString();
+        txtMedititNum.text = MedikitNum.ToString();
+        txtCoinMedikits.text = (MedikitNum * Data.MedikitPrice).ToString();
     }
-    void OnBtnShopMedititClick()
+    void OnBtnShopMedikitClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         // Paid at 300 coins each; short of coins, nothing is bought.
-        if (!PlayerProxy.Instance.GetCoins(MedititNum * Data.MedikitPrice))
+        if (!PlayerProxy.Instance.GetCoins(MedikitNum * Data.MedikitPrice))
         {
             return;
         }
-        PlayerProxy.Instance.AddMedikit(MedititNum);
+        PlayerProxy.Instance.AddMedikit(MedikitNum);
         // Only the first active panel, checked in the order LevelPanel, WeaponPanel, MenuPanel,
         // has its counters rewritten here.
         if (LevelPanel.Instance.UIGameObject.activeSelf)
@@ -162,7 +162,7 @@ public class ShopPanel : PanelBase<ShopPanel>
     {
         base.Show();
         // Prices are derived from the kept quantities at 300 coins each, so 2 grenades shows 600.
-        txtCoinMedikits.text = (MedititNum * Data.MedikitPrice).ToString();
+        txtCoinMedikits.text = (MedikitNum * Data.MedikitPrice).ToString();
         txtCoinGrenade.text = (GrenadeNum * Data.GrenadePrice).ToString();
     }
     public void Show(bool isActive)

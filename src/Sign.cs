@@ -39,7 +39,7 @@ public class Sign : MonoBehaviour {
 	//点击签到按钮
 	void OnBtnSignClick(){
 		AudioSourceManager.Instance.PlayButtonSound (Other.buttonClick);
-		GetArardAndUplastSign ();
+		GetAwardAndUpdateLastSign ();
 	}
 
 	//点击关闭按钮
@@ -96,7 +96,7 @@ public class Sign : MonoBehaviour {
 	}
 
 	//获得奖励，记录最后领取时间
-	void GetArardAndUplastSign(){
+	void GetAwardAndUpdateLastSign(){
 		// signNum 0 to 6 picks that day's reward.
 		switch (signNum) {
 		case 0:
