@@ -76,8 +76,8 @@ public class LevelPanel : PanelBase<LevelPanel>
     //关卡数目显示文本
     public Button[] btnLevels;
     public Image[] imgLockeds;
-    int num;
-    int length;
+    int page;
+    int pageSize;
 
     public GameObject load;
 
@@ -133,9 +133,9 @@ public class LevelPanel : PanelBase<LevelPanel>
             // index.
             RegisterBtn(item, OnBtnLevelClick, item.gameObject);
         }
-        // length is the number of level slots per page; btnLevels and imgLockeds are indexed with
+        // pageSize is the number of level slots per page; btnLevels and imgLockeds are indexed with
         // the same slot index, so they need at least this many entries.
-        length = txtLevels.Length;
+        pageSize = txtLevels.Length;
     }
     void OnBtnSetClick()
     {
@@ -196,13 +196,13 @@ public class LevelPanel : PanelBase<LevelPanel>
     void OnBtnLevelClick(GameObject go)
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
-        for (int i = 0; i < length; i++)
+        for (int i = 0; i < pageSize; i++)
         {
             if (go == btnLevels[i].gameObject)
             {
-                // Levels are 1-based across pages: with length 10, page num 2 and slot i 3 give
+                // Levels are 1-based across pages: with pageSize 10, page 2 and slot i 3 give
                 // level 24.
-                MapProxy.Instance.currentMap.CurrentLevel = num * length + i+1;
+                MapProxy.Instance.currentMap.CurrentLevel = page * pageSize + i+1;
                 imgCurrentLevel.transform.position = go.transform.position;
                 break;
             }
@@ -212,18 +212,18 @@ public class LevelPanel : PanelBase<LevelPanel>
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
         // No upper limit: pages past the current level's page are shown with every slot locked.
-        num++;
+        page++;
         UpdateCurrentMapLevel();
     }
     void OnBtnLevelPreClick()
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
 
-        num--;
+        page--;
         // At the first page the index is clamped back to 0 and the display is left as it is.
-        if (num < 0)
+        if (page < 0)
         {
-            num = 0;
+            page = 0;
             return;
         }
         UpdateCurrentMapLevel();
@@ -243,10 +243,10 @@ public class LevelPanel : PanelBase<LevelPanel>
         Invoke("LoadGame", 0.2f);
     }
 
-    void OnBtnModeClick(int num)
+    void OnBtnModeClick(int mode)
     {
         AudioSourceManager.Instance.PlayButtonSound(Other.buttonClick);
-        MapProxy.Instance.currentMap.SetGameMode(num);
+        MapProxy.Instance.currentMap.SetGameMode(mode);
         UpdateCurrentModeAndInfo();
     }
     /// <summary>
@@ -375,9 +375,9 @@ public class LevelPanel : PanelBase<LevelPanel>
         txtCurrentMapName.text = MapProxy.Instance.currentMap.MapName;
 
 
-        // Opens on the page holding the current level: with length 10, level 15 gives page 1,
+        // Opens on the page holding the current level: with pageSize 10, level 15 gives page 1,
         // showing levels 11–20.
-        num = (MapProxy.Instance.currentMap.CurrentLevel - 1) / length;
+        page = (MapProxy.Instance.currentMap.CurrentLevel - 1) / pageSize;
         UpdateCurrentModeAndInfo();
     }
     /// <summary>
@@ -452,46 +452,46 @@ public class LevelPanel : PanelBase<LevelPanel>
         switch (MapProxy.Instance.currentMap.Mode)
         {
             case GameMode.Kill:
-                // record is the count of unlocked slots on the page: MaxKillLevel 27 with length
+                // record is the count of unlocked slots on the page: MaxKillLevel 27 with pageSize
                 // 10 gives 7, so slots 0–6 are open.
-                record = MapProxy.Instance.currentMap.MaxKillLevel % length;
+                record = MapProxy.Instance.currentMap.MaxKillLevel % pageSize;
                 break;
             case GameMode.Bomb:
-                record = MapProxy.Instance.currentMap.MaxBombLevel % length;
+                record = MapProxy.Instance.currentMap.MaxBombLevel % pageSize;
                 break;
             case GameMode.Life:
-                record = MapProxy.Instance.currentMap.MaxLifeLevel % length;
+                record = MapProxy.Instance.currentMap.MaxLifeLevel % pageSize;
                 break;
             case GameMode.Rescue:
-                record = MapProxy.Instance.currentMap.MaxRescueLevel % length;
+                record = MapProxy.Instance.currentMap.MaxRescueLevel % pageSize;
                 break;
             default:
                 break;
         }
-        // With length 10 and CurrentLevel 23, targetNum is page 2 and currentTargetNum is slot 3
+        // With pageSize 10 and CurrentLevel 23, targetNum is page 2 and currentTargetNum is slot 3
         // (1-based).
-        int targetNum = MapProxy.Instance.currentMap.CurrentLevel / length;
-        int currentTargetNum = (MapProxy.Instance.currentMap.CurrentLevel) - targetNum * length;
-        // A remainder of 0 means the last slot of the previous page, so it is mapped to length and
+        int targetNum = MapProxy.Instance.currentMap.CurrentLevel / pageSize;
+        int currentTargetNum = (MapProxy.Instance.currentMap.CurrentLevel) - targetNum * pageSize;
+        // A remainder of 0 means the last slot of the previous page, so it is mapped to pageSize and
         // the index at the end stays in range.
         if (currentTargetNum == 0)
         {
-            currentTargetNum = length;
+            currentTargetNum = pageSize;
             targetNum--;
         }
         if (record == 0)
         {
             //没有一个没解锁的等级 就说明只解锁了第一个
-            record = length;
+            record = pageSize;
         }
         // On the current level's page only the first record slots open; earlier pages are fully
         // open and later pages fully locked.
-        if (targetNum == num)
+        if (targetNum == page)
         {
             //更新关卡显示
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < pageSize; i++)
             {
-                txtLevels[i].text = (num * length + i + 1).ToString();
+                txtLevels[i].text = (page * pageSize + i + 1).ToString();
                 //解锁这个关卡
                 if (i <= record - 1)
                 {
@@ -507,13 +507,13 @@ public class LevelPanel : PanelBase<LevelPanel>
 
             imgCurrentLevel.gameObject.SetActive(true);
         }
-        else if (targetNum > num)
+        else if (targetNum > page)
         {
             //全部解锁
             //更新关卡显示
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < pageSize; i++)
             {
-                txtLevels[i].text = (num * length + i + 1).ToString();
+                txtLevels[i].text = (page * pageSize + i + 1).ToString();
                 btnLevels[i].interactable = true;
                 imgLockeds[i].gameObject.SetActive(false);
                 imgCurrentLevel.gameObject.SetActive(false);
@@ -523,15 +523,15 @@ public class LevelPanel : PanelBase<LevelPanel>
         {
             //全部锁上
             //更新关卡显示
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < pageSize; i++)
             {
-                txtLevels[i].text = (num * length + i + 1).ToString();
+                txtLevels[i].text = (page * pageSize + i + 1).ToString();
                 btnLevels[i].interactable = false;
                 imgLockeds[i].gameObject.SetActive(true);
                 imgCurrentLevel.gameObject.SetActive(false);
             }
         }
-        // The marker is moved even on pages where it is hidden; currentTargetNum is 1 to length,
+        // The marker is moved even on pages where it is hidden; currentTargetNum is 1 to pageSize,
         // so the index is valid.
         imgCurrentLevel.transform.position = btnLevels[currentTargetNum - 1].transform.position;
     }
