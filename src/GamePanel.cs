@@ -31,9 +31,10 @@ public class GamePanel : PanelBase<GamePanel>
     public Text txtTeamTargetNum;//团队目标
     public Text txtTeam1Killed;//阵营1杀人数
     public Text txtTeam2Killed;//阵营2杀人数
-    float showHeadtime;/// <summary>
-                       /// 爆头减血时间
-                       /// </summary>
+    /// <summary>
+    /// 爆头减血时间
+    /// </summary>
+    float showHeadtime;
     private float time;//用于体力低时的状态 动态大小
     /// <summary>
     /// 开启改变

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu scene's jobs: sign-in, prize wheel, settings, dialogs, popup, shop, weapons.</summary>
+/// <summary>The menu scene: sign-in, prize wheel, settings, dialogs, popup, shop, weapons.</summary>
 public class MenuTests
 {
     const string Store = "[open] market://details?id=";
